@@ -222,8 +222,7 @@ namespace infoLnkInstaller
             if(vinfoPutanja == null)
             {
                 Console.WriteLine("Nije pronadjen disk sa Info bazom! \nUnesite slovo diska na kome se nalazi Infosys folder (VINFOxx)");
-                // Manual entry always points at year 20, not the current year.
-                vinfoPutanja = Console.ReadLine() + @":\VINFO20\MAIN";
+                vinfoPutanja = Console.ReadLine() + @":\" + TekucaGodina();
             }
         }
 
