@@ -154,6 +154,11 @@ namespace infoLnkInstaller
                     // A shortcut with the same name on the desktop is overwritten when Save runs.
                     var shortcut = wsh.CreateShortcut(Environment.GetFolderPath(Environment.SpecialFolder.Desktop) + @"\" + nazivLnk + ".lnk") as IWshShortcut;
                     string shortPath = TraziIzvrsniFajl.VFPputanja();
+                    // Without the runtime the shortcut could start nothing, so it is not saved.
+                    if (shortPath == null)
+                    {
+                        continue;
+                    }
 
                     // Create the shortcut
                     shortcut.TargetPath = shortPath;
@@ -265,7 +270,7 @@ namespace infoLnkInstaller
             else
             {
                 Console.WriteLine("Nije pronadjen vfp9run.exe");
-                // Returns null when no runtime is found, so the shortcut target ends up empty.
+                // Returns null when no runtime is found, and then no shortcut is saved.
                 return PutanjaDoIzvrsnogFajla;
             }
         }

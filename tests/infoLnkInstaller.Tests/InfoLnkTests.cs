@@ -66,7 +66,7 @@ namespace infoLnkInstaller.Tests
         }
 
         [Fact]
-        public void RuntimeAndIconFallBackToSystemFoldersElseTargetIsEmpty()
+        public void RuntimeAndIconFallBackToSystemFoldersElseNoShortcut()
         {
             string godina = @"D:\VINFO" + yy + @"\MAIN";
 
@@ -79,7 +79,7 @@ namespace infoLnkInstaller.Tests
 
             (izlaz, folder) = Pokreni(new[] { godina }, new string[0], "D\n\n\n");
             Assert.Contains("Nije pronadjen vfp9run.exe", izlaz);
-            Assert.Contains("TargetPath=\n", Precica(folder, "Info 20" + yy));
+            Assert.False(File.Exists(Path.Combine(folder, @"Desktop\Info 20" + yy + ".lnk")));
         }
     }
 }
