@@ -79,9 +79,9 @@ namespace infoLnkInstaller
 
             // Counts the filled slots so the next step can size its array exactly.
             int velicinaNiza = 0;
-            foreach (var iii in godine)
+            foreach (var godina in godine)
             {
-                if(iii != 0)
+                if(godina != 0)
                 {
                     velicinaNiza = velicinaNiza + 1;
                 }
