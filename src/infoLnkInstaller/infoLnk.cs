@@ -235,8 +235,7 @@ namespace infoLnkInstaller
         {
             // Drops the century, e.g. 2024 becomes "24".
             string godinaString = (DateTime.Now.Year.ToString()).Remove(0, 2);
-            string godina = @"VINFO" + godinaString + @"\MAIN";
-            return godina;
+            return @"VINFO" + godinaString + @"\MAIN";
         }
     }
 
